@@ -96,6 +96,12 @@ namespace Dorvitec.Main
 
             GenericObject.ConnectStatusChanged += new EventHandler<ObjectEventArgs>(GlobalDorvitec_ConnectStatusChange);
             timerOfflineExcuteFile.Elapsed += new System.Timers.ElapsedEventHandler(timerOfflineExcuteFile_Elapsed);
+            timerUpLoad.Tick += new EventHandler(timerUpLoad_Tick);
+
+            _BackWorderUpdateStaticBar.WorkerReportsProgress = true;
+            _BackWorderUpdateStaticBar.WorkerSupportsCancellation = true;
+            _BackWorderUpdateStaticBar.DoWork += new DoWorkEventHandler(_BackWorderUpdateStaticBar_DoWork);
+            _BackWorderUpdateStaticBar.ProgressChanged += new ProgressChangedEventHandler(_BackWorderUpdateStaticBar_ProgressChanged);
 
             Torvoza.Common.CustomEventManager.MainFormStatusChanged += new EventHandler<Torvoza.Common.CommonEventArgs>(CustomEventManager_MainFormStatusChanged);
         }
@@ -433,10 +439,10 @@ namespace Dorvitec.Main
             }
 
             //初始化链接
-            DataSet ds = _DorvitecGeneric.GetWebAddress();
-            if (_DorvitecGeneric.ReturnID < 0)
+            DataSet ds = DorvitecGeneric.GetWebAddress();
+            if (DorvitecGeneric.ReturnID < 0)
             {
-                MessageBox.Show(_DorvitecGeneric.ReturnMessage, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Information);
+                MessageBox.Show(DorvitecGeneric.ReturnMessage, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Information);
             }
             else
             {
@@ -1638,6 +1644,7 @@ namespace Dorvitec.Main
             timerUpLoad.Interval = System.Convert.ToInt32(upLoadTime) * 60 * 1000;
             timerCheckOffline.Interval = System.Convert.ToInt32(loginIntervalTime) * 1000;
             timerOfflineExcuteFile.Interval = System.Convert.ToInt32(ofExcuteProInterval) * 60 * 1000;
+            timerOfflineExcuteFile.Start();
         }
 
         private void CheckOffline()
@@ -1850,6 +1857,12 @@ namespace Dorvitec.Main
             checkServStatus.Start();
         }
 
+        private void timerUpLoad_Tick(object sender, EventArgs e)
+        {
+            System.Threading.Thread upload = new System.Threading.Thread(new System.Threading.ParameterizedThreadStart(Upload));
+            upload.Start("");
+        }
+
         public delegate void InitOpenMessageFormDelegate(int unReadCount);
 
         private delegate void UpdateStatusBarDelegate(string statusText, bool isShowImage);
@@ -2010,6 +2023,11 @@ namespace Dorvitec.Main
                 if (!_BackWorderShowTime.IsBusy)
                 {
                     _BackWorderShowTime.RunWorkerAsync();
+                }
+
+                if (!_BackWorderUpdateStaticBar.IsBusy)
+                {
+                    _BackWorderUpdateStaticBar.RunWorkerAsync();
                 }
 
                 if (Dorvitec.Generic.GlobalDorvitec.MiteNixMode)
@@ -2621,6 +2639,26 @@ namespace Dorvitec.Main
             find.MdiParent = this;
             find.Text = Torvoza.Eip.LanguageManager.GetLanguage("", "", GenericObject.ConvertToString(dr["ItemName"]));
             find.Show();
+        }
+
+        /// <summary>
+        /// 每分钟向服务器读取渠道的预警商品与本日、本月的生意额和目标
+        /// </summary>
+        private void _BackWorderUpdateStaticBar_DoWork(object sender, DoWorkEventArgs e)
+        {
+            for (int i = 0; !_BackWorderUpdateStaticBar.CancellationPending; i++)
+            {
+                if (!GenericObject.IsOffline)
+                {
+                    DataSet ds = DorvitecGeneric.GetWarningInfo(GlobalDorvitecObject.ShopID);
+                    if (DorvitecGeneric.ReturnID >= 0)
+                    {
+                        DataRow drWarning = ds.Tables["Warning"].Rows.Count > 0 ? ds.Tables["Warning"].Rows[0] : null;
+                        _BackWorderUpdateStaticBar.ReportProgress(i, new DataRow[] { drWarning, ds.Tables["Sales"].Rows[0] });
+                    }
+                }
+                System.Threading.Thread.Sleep(60000);
+            }
         }
 
         private void _BackWorderUpdateStaticBar_ProgressChanged(object sender, ProgressChangedEventArgs e)

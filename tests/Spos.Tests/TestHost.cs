@@ -1,0 +1,180 @@
+using System;
+using System.Collections.Specialized;
+using System.Data;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Windows.Forms;
+using Dorvitec.Main;
+using Mono.Data.Sqlite;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Spos.Tests
+{
+    /// <summary>
+    /// 为每个测试启动总部替代服务器（新数据文件）并准备新的本地库
+    /// </summary>
+    public abstract class TestHost : IDisposable
+    {
+        protected static readonly string Folder = AppDomain.CurrentDomain.BaseDirectory;
+        private readonly string _Work = Path.Combine(Path.GetTempPath(), "spos-test-" + Guid.NewGuid().ToString("N"));
+        private readonly int _Port;
+        private Process _Server;
+        protected SposMainForm Form;
+
+        protected TestHost()
+        {
+            Directory.CreateDirectory(_Work);
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            _Port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            StartServer();
+        }
+
+        protected string ServerUrl { get { return "http://127.0.0.1:" + _Port + "/"; } }
+
+        protected void StartServer()
+        {
+            _Server = Process.Start(new ProcessStartInfo("mono", string.Format("\"{0}\" {1} \"{2}\"", Path.Combine(Folder, "HqServer.exe"), _Port, Path.Combine(_Work, "hq.db")))
+            {
+                UseShellExecute = false,
+                RedirectStandardOutput = true
+            });
+            Assert.StartsWith("HqServer listening", _Server.StandardOutput.ReadLine());
+        }
+
+        protected void StopServer()
+        {
+            _Server.Kill();
+            _Server.WaitForExit();
+        }
+
+        /// <summary>
+        /// 直接修改总部替代服务器的数据
+        /// </summary>
+        protected void ServerSql(string sql, params object[] args)
+        {
+            Sql(Path.Combine(_Work, "hq.db"), sql, args);
+        }
+
+        protected DataTable ServerQuery(string sql, params object[] args)
+        {
+            return Sql(Path.Combine(_Work, "hq.db"), sql, args);
+        }
+
+        /// <summary>
+        /// 直接读写本地脱机库
+        /// </summary>
+        protected DataTable LocalSql(string sql, params object[] args)
+        {
+            return Sql(Path.Combine(_Work, "local.db"), sql, args);
+        }
+
+        private static DataTable Sql(string file, string sql, object[] args)
+        {
+            using (SqliteConnection conn = new SqliteConnection("Data Source=" + file))
+            {
+                conn.Open();
+                SqliteCommand cmd = new SqliteCommand(sql, conn);
+                for (int i = 0; i < args.Length; i++)
+                    cmd.Parameters.AddWithValue("@p" + i, args[i]);
+                DataTable dt = new DataTable();
+                new SqliteDataAdapter(cmd).Fill(dt);
+                return dt;
+            }
+        }
+
+        /// <summary>
+        /// 终端设置：渠道 S001、用户 9001
+        /// </summary>
+        protected NameValueCollection Settings(string userID = "9001")
+        {
+            return new NameValueCollection()
+            {
+                { "ServerUrl", ServerUrl }, { "LocalDatabase", Path.Combine(_Work, "local.db") }, { "ShopID", "S001" },
+                { "ShopName", "旗舰店" }, { "Machine", "01" }, { "UserShift", "早班" }, { "LanguageID", "zh-CN" },
+                { "UserID", userID }, { "MiteNixMode", "0" }, { "VipMode", "1" }
+            };
+        }
+
+        /// <summary>
+        /// 按程序自己的启动过程创建主窗体；测试在授权检查之后开始：授权方式设为没有分支处理的值
+        /// </summary>
+        protected SposMainForm CreateMainForm(NameValueCollection settings = null)
+        {
+            Form = Invoke<SposMainForm>(typeof(SposMainForm).Assembly.GetType("Dorvitec.Main.Program"), "CreateMainForm", settings ?? Settings());
+            Torvoza.Common.GlobalObject.DogType = (Torvoza.Common.DogTypeEnum)99;
+            return Form;
+        }
+
+        /// <summary>
+        /// 显示主窗体并运行它的 Shown 过程
+        /// </summary>
+        protected SposMainForm ShowMainForm(NameValueCollection settings = null)
+        {
+            CreateMainForm(settings);
+            Form.Show();
+            DoEvents(2000);
+            return Form;
+        }
+
+        protected static void DoEvents(int milliseconds)
+        {
+            DateTime end = DateTime.Now.AddMilliseconds(milliseconds);
+            while (DateTime.Now < end)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(10);
+            }
+        }
+
+        /// <summary>
+        /// 调用对象（或类型）的非公开方法
+        /// </summary>
+        protected static T Invoke<T>(object target, string method, params object[] args)
+        {
+            Type type = target as Type ?? target.GetType();
+            MethodInfo mi = type.GetMethods(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static)
+                .First(m => m.Name == method && m.GetParameters().Length == args.Length);
+            try
+            {
+                return (T)mi.Invoke(target is Type ? null : target, args);
+            }
+            catch (TargetInvocationException ex)
+            {
+                throw ex.InnerException;
+            }
+        }
+
+        protected static void Invoke(object target, string method, params object[] args)
+        {
+            Invoke<object>(target, method, args);
+        }
+
+        protected static T Get<T>(object target, string field)
+        {
+            return (T)target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(target);
+        }
+
+        public void Dispose()
+        {
+            // 主窗体在静态事件上的订阅不随窗体释放，测试之间清除
+            foreach (Type type in new Type[] { typeof(Dorvitec.Generic.GenericObject), typeof(Dorvitec.Generic.EventManager), typeof(Torvoza.Common.CustomEventManager) })
+                foreach (FieldInfo fi in type.GetFields(BindingFlags.NonPublic | BindingFlags.Static).Where(f => typeof(Delegate).IsAssignableFrom(f.FieldType)))
+                    fi.SetValue(null, null);
+            foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
+                form.Dispose();
+            Form = null;
+            Dorvitec.Generic.GenericObject.IsHasTimestampColumn = true;
+            Dorvitec.Generic.GenericObject.IsOffline = false;
+            StopServer();
+            Directory.Delete(_Work, true);
+        }
+    }
+}
