@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.Data;
 using System.Diagnostics;
@@ -25,7 +26,15 @@ namespace Spos.Tests
         private readonly string _Work = Path.Combine(Path.GetTempPath(), "spos-test-" + Guid.NewGuid().ToString("N"));
         private readonly int _Port;
         private Process _Server;
+        private readonly Timer _DialogTimer = new Timer() { Interval = 100 };
         protected SposMainForm Form;
+
+        /// <summary>
+        /// 模态窗体出现时的处理：记录消息框的文字（其他窗体记名称），按 Answer 回答后关闭
+        /// </summary>
+        protected readonly List<string> Dialogs = new List<string>();
+        protected DialogResult Answer = DialogResult.OK;
+        protected Action<Form> OnDialog;
 
         protected TestHost()
         {
@@ -35,6 +44,19 @@ namespace Spos.Tests
             _Port = ((IPEndPoint)listener.LocalEndpoint).Port;
             listener.Stop();
             StartServer();
+            LocalSql(File.ReadAllText(Path.Combine(Folder, "LocalStore.sql")));
+            _DialogTimer.Tick += (s, e) =>
+            {
+                foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible).ToArray())
+                {
+                    FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+                    Dialogs.Add(text != null ? (string)text.GetValue(form) : form.Name);
+                    if (text == null)
+                        OnDialog?.Invoke(form);
+                    form.DialogResult = Answer;
+                }
+            };
+            _DialogTimer.Start();
         }
 
         protected string ServerUrl { get { return "http://127.0.0.1:" + _Port + "/"; } }
@@ -51,7 +73,8 @@ namespace Spos.Tests
 
         protected void StopServer()
         {
-            _Server.Kill();
+            if (!_Server.HasExited)
+                _Server.Kill();
             _Server.WaitForExit();
         }
 
@@ -124,6 +147,36 @@ namespace Spos.Tests
             return Form;
         }
 
+        protected DevExpress.XtraTreeList.TreeList Tree
+        {
+            get { return Get<DevExpress.XtraTreeList.TreeList>(Form, "treeList1"); }
+        }
+
+        /// <summary>
+        /// 在导航树上双击模块，返回当前的子窗体
+        /// </summary>
+        protected Form OpenNode(string moduleName)
+        {
+            Tree.FocusedNode = Tree.FindNodeByFieldValue("ModuleName", moduleName);
+            Invoke(Form, "treeList1_DoubleClick", Tree, EventArgs.Empty);
+            DoEvents(300);
+            return Form.ActiveMdiChild;
+        }
+
+        /// <summary>
+        /// 菜单栏、工具栏或状态栏上按标题找到的项目
+        /// </summary>
+        protected ToolStripItem BarItem(string caption)
+        {
+            return Form.Controls.OfType<ToolStrip>().SelectMany(t => t.Items.Cast<ToolStripItem>()).First(i => i.Text == caption);
+        }
+
+        protected void ClickBarItem(string caption)
+        {
+            BarItem(caption).PerformClick();
+            DoEvents(300);
+        }
+
         protected static void DoEvents(int milliseconds)
         {
             DateTime end = DateTime.Now.AddMilliseconds(milliseconds);
@@ -164,6 +217,20 @@ namespace Spos.Tests
 
         public void Dispose()
         {
+            _DialogTimer.Dispose();
+            if (Form != null)
+            {
+                // 停止主窗体的后台工作与消息中心的定时查询
+                foreach (FieldInfo fi in typeof(SposMainForm).GetFields(BindingFlags.NonPublic | BindingFlags.Instance).Where(f => f.FieldType == typeof(System.ComponentModel.BackgroundWorker)))
+                {
+                    System.ComponentModel.BackgroundWorker worker = (System.ComponentModel.BackgroundWorker)fi.GetValue(Form);
+                    worker.WorkerSupportsCancellation = true;
+                    worker.CancelAsync();
+                }
+                object messageCenter = Get<object>(Form, "_MessageCenter");
+                if (messageCenter != null)
+                    Get<Timer>(messageCenter, "_Timer").Dispose();
+            }
             // 主窗体在静态事件上的订阅不随窗体释放，测试之间清除
             foreach (Type type in new Type[] { typeof(Dorvitec.Generic.GenericObject), typeof(Dorvitec.Generic.EventManager), typeof(Torvoza.Common.CustomEventManager) })
                 foreach (FieldInfo fi in type.GetFields(BindingFlags.NonPublic | BindingFlags.Static).Where(f => typeof(Delegate).IsAssignableFrom(f.FieldType)))
