@@ -147,6 +147,17 @@ namespace Spos.Tests
             return Form;
         }
 
+        private readonly List<string> _BesideExe = new List<string>();
+
+        /// <summary>
+        /// 程序目录（Application.StartupPath，测试时为测试宿主的目录）下的文件或文件夹，测试结束时删除
+        /// </summary>
+        protected string BesideExe(string name)
+        {
+            _BesideExe.Add(Path.Combine(Application.StartupPath, name));
+            return _BesideExe.Last();
+        }
+
         protected DevExpress.XtraTreeList.TreeList Tree
         {
             get { return Get<DevExpress.XtraTreeList.TreeList>(Form, "treeList1"); }
@@ -242,6 +253,12 @@ namespace Spos.Tests
             Dorvitec.Generic.GenericObject.IsOffline = false;
             StopServer();
             Directory.Delete(_Work, true);
+            foreach (string path in _BesideExe)
+            {
+                if (Directory.Exists(path))
+                    Directory.Delete(path, true);
+                File.Delete(path);
+            }
         }
     }
 }
