@@ -75,10 +75,21 @@ namespace DevExpress.XtraBars
         public BarOptions OptionsBar { get; } = new BarOptions();
         public List<LinkPersistInfo> LinksPersistInfo { get; } = new List<LinkPersistInfo>();
 
+        ToolStrip strip;
+        BarManager manager;
+
+        /// <summary>Adds the item at the end of the bar, also after the layout (plug-ins add their items so).</summary>
+        public void AddItem(BarItem item)
+        {
+            LinksPersistInfo.Add(new LinkPersistInfo(item));
+            if (strip != null) item.AddLink(manager, strip, false, null);
+        }
+
         internal ToolStrip CreateStrip(BarManager manager)
         {
+            this.manager = manager;
             bool status = this == manager.StatusBar;
-            var strip = status ? new StatusStrip { SizingGrip = false } : new ToolStrip { GripStyle = ToolStripGripStyle.Hidden };
+            strip = status ? new StatusStrip { SizingGrip = false } : new ToolStrip { GripStyle = ToolStripGripStyle.Hidden };
             strip.Text = Text;
             strip.Dock = status || DockStyle == BarDockStyle.Bottom ? System.Windows.Forms.DockStyle.Bottom : System.Windows.Forms.DockStyle.Top;
             foreach (var info in LinksPersistInfo) info.AddLink(manager, strip);

@@ -68,21 +68,14 @@ namespace Spos.Tests
         public void OfflineProgramTimerStartsTheLocalProgram()
         {
             ShowMainForm();
-            string marker = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
-            string script = marker + ".sh";
-            File.WriteAllText(script, "#!/bin/sh\ntouch " + marker + "\n");
-            System.Diagnostics.Process.Start("chmod", "+x " + script).WaitForExit();
+            string marker;
+            string script = MakeScript(out marker);
             LocalSql("INSERT INTO LocalValue VALUES ('OfflineExcuteProgram', '1'), ('OfflineExcuteProgramFileName', @p0)", script);
 
             System.Timers.Timer timer = Get<System.Timers.Timer>(Form, "timerOfflineExcuteFile");
             timer.Interval = 200;
-            for (int i = 0; i < 50 && !File.Exists(marker); i++)
-                DoEvents(100);
+            Assert.True(WaitFor(() => File.Exists(marker)));
             timer.Stop();
-
-            Assert.True(File.Exists(marker));
-            File.Delete(marker);
-            File.Delete(script);
         }
 
         [Fact]
@@ -94,8 +87,7 @@ namespace Spos.Tests
             LocalSql("INSERT INTO PosDayBalance VALUES ('S001', '2026-12-01', 500, '2026-12-01 21:00:00', 0)");
 
             Get<Timer>(Form, "timerUpLoad").Interval = 100;
-            for (int i = 0; i < 50 && LocalSql("SELECT 1 FROM PosCheck WHERE dealed = 1").Rows.Count < 2; i++)
-                DoEvents(100);
+            WaitFor(() => LocalSql("SELECT 1 FROM PosCheck WHERE dealed = 1").Rows.Count == 2);
             DoEvents(500);
 
             Assert.Equal(new[] { "M1", "M2" }, ServerSales());

@@ -27,6 +27,7 @@ namespace Spos.Tests
         private readonly int _Port;
         private Process _Server;
         private readonly Timer _DialogTimer = new Timer() { Interval = 100 };
+        private readonly HashSet<Form> _Answered = new HashSet<Form>();
         protected SposMainForm Form;
 
         /// <summary>
@@ -47,13 +48,18 @@ namespace Spos.Tests
             LocalSql(File.ReadAllText(Path.Combine(Folder, "LocalStore.sql")));
             _DialogTimer.Tick += (s, e) =>
             {
-                foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible).ToArray())
+                foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible && !_Answered.Contains(f)).ToArray())
                 {
+                    _Answered.Add(form);
                     FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
                     Dialogs.Add(text != null ? (string)text.GetValue(form) : form.Name);
-                    if (text == null)
-                        OnDialog?.Invoke(form);
-                    form.DialogResult = Answer;
+                    // 在定时器事件之外处理，窗体里再弹出的消息框也能被回答
+                    form.BeginInvoke((Action)(() =>
+                    {
+                        if (text == null)
+                            OnDialog?.Invoke(form);
+                        form.DialogResult = Answer;
+                    }));
                 }
             };
             _DialogTimer.Start();
@@ -156,6 +162,24 @@ namespace Spos.Tests
         {
             _BesideExe.Add(Path.Combine(Application.StartupPath, name));
             return _BesideExe.Last();
+        }
+
+        /// <summary>
+        /// 写一个可执行的脚本，运行时创建 marker 文件
+        /// </summary>
+        protected static string MakeScript(out string marker)
+        {
+            marker = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            File.WriteAllText(marker + ".sh", "#!/bin/sh\ntouch " + marker + "\n");
+            Process.Start("chmod", "+x " + marker + ".sh").WaitForExit();
+            return marker + ".sh";
+        }
+
+        protected static bool WaitFor(Func<bool> condition)
+        {
+            for (int i = 0; i < 50 && !condition(); i++)
+                DoEvents(100);
+            return condition();
         }
 
         protected DevExpress.XtraTreeList.TreeList Tree
