@@ -58,8 +58,10 @@ namespace Dorvitec.Main
             };
             GlobalDorvitec.GlobalDorvitecObject = global;
 
+            // 授权方式只取定义过的名称，其余按默认方式检查
             Torvoza.Common.DogTypeEnum dogType;
-            Enum.TryParse(dorvitecGeneric.GetOptions("DogType"), out dogType);
+            if (!Enum.TryParse(dorvitecGeneric.GetOptions("DogType"), out dogType) || !Enum.IsDefined(typeof(Torvoza.Common.DogTypeEnum), dogType))
+                dogType = Torvoza.Common.DogTypeEnum.CyberCno;
             Torvoza.Common.GlobalObject.DogType = dogType;
             Torvoza.Common.GlobalObject.ProcessID = System.Diagnostics.Process.GetCurrentProcess().Id.ToString();
             Torvoza.Common.GlobalObject.UserID = global.UserID;

@@ -87,7 +87,7 @@ namespace Spos.Tests
             LocalSql("INSERT INTO PosDayBalance VALUES ('S001', '2026-12-01', 500, '2026-12-01 21:00:00', 0)");
 
             Get<Timer>(Form, "timerUpLoad").Interval = 100;
-            WaitFor(() => LocalSql("SELECT 1 FROM PosCheck WHERE dealed = 1").Rows.Count == 2);
+            Assert.True(WaitFor(() => LocalSql("SELECT 1 FROM PosCheck WHERE dealed = 1").Rows.Count == 2), "offline: " + GenericObject.IsOffline);
             DoEvents(500);
 
             Assert.Equal(new[] { "M1", "M2" }, ServerSales());

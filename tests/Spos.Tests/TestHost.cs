@@ -177,7 +177,7 @@ namespace Spos.Tests
 
         protected static bool WaitFor(Func<bool> condition)
         {
-            for (int i = 0; i < 50 && !condition(); i++)
+            for (int i = 0; i < 150 && !condition(); i++)
                 DoEvents(100);
             return condition();
         }
@@ -272,6 +272,7 @@ namespace Spos.Tests
                     fi.SetValue(null, null);
             foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
                 form.Dispose();
+            Form?.Dispose();
             Form = null;
             Dorvitec.Generic.GenericObject.IsHasTimestampColumn = true;
             Dorvitec.Generic.GenericObject.IsOffline = false;
