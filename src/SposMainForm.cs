@@ -99,7 +99,6 @@ namespace Dorvitec.Main
             timerUpLoad.Tick += new EventHandler(timerUpLoad_Tick);
 
             _BackWorderUpdateStaticBar.WorkerReportsProgress = true;
-            _BackWorderUpdateStaticBar.WorkerSupportsCancellation = true;
             _BackWorderUpdateStaticBar.DoWork += new DoWorkEventHandler(_BackWorderUpdateStaticBar_DoWork);
             _BackWorderUpdateStaticBar.ProgressChanged += new ProgressChangedEventHandler(_BackWorderUpdateStaticBar_ProgressChanged);
 
@@ -2648,14 +2647,11 @@ namespace Dorvitec.Main
         {
             for (int i = 0; !_BackWorderUpdateStaticBar.CancellationPending; i++)
             {
-                if (!GenericObject.IsOffline)
+                DataSet ds = DorvitecGeneric.GetWarningInfo(GlobalDorvitecObject.ShopID);
+                if (ds.Tables.Contains("Sales"))
                 {
-                    DataSet ds = DorvitecGeneric.GetWarningInfo(GlobalDorvitecObject.ShopID);
-                    if (DorvitecGeneric.ReturnID >= 0)
-                    {
-                        DataRow drWarning = ds.Tables["Warning"].Rows.Count > 0 ? ds.Tables["Warning"].Rows[0] : null;
-                        _BackWorderUpdateStaticBar.ReportProgress(i, new DataRow[] { drWarning, ds.Tables["Sales"].Rows[0] });
-                    }
+                    DataRow drWarning = ds.Tables["Warning"].Rows.Count > 0 ? ds.Tables["Warning"].Rows[0] : null;
+                    _BackWorderUpdateStaticBar.ReportProgress(i, new DataRow[] { drWarning, ds.Tables["Sales"].Rows[0] });
                 }
                 System.Threading.Thread.Sleep(60000);
             }
