@@ -48,15 +48,9 @@ namespace Dorvitec.Windows
         public MainConsole(GlobalDorvitec globalDorvitec, WebServiceDorvitecGeneric dorvitecGeneric)
         {
             Name = "MainConsole";
-            GlobalDorvitecObject = globalDorvitec;
-            DorvitecGeneric = dorvitecGeneric;
             _WorkTools.Visible = false;
             Controls.Add(_WorkTools);
         }
-
-        public GlobalDorvitec GlobalDorvitecObject { get; }
-
-        public WebServiceDorvitecGeneric DorvitecGeneric { get; }
 
         /// <summary>
         /// 当前作业区
