@@ -500,8 +500,10 @@ namespace Dorvitec.Main
                 }
 
             }
-            catch (Exception)
-            { }
+            catch (Exception ex)
+            {
+                Torvoza.Eip.ExceptionManager.ShowMessage(ex.Message, "错误", ex.ToString());
+            }
         }
 
         private void SetAccessRight()
@@ -1714,140 +1716,149 @@ namespace Dorvitec.Main
 
             _IsRuningUpload = true;
 
-            UpdateStatusBar(GetCaption("SynchroData"), true);
-
-            DataTable dtPosDay = _LocalPosDayBalance.GetPosDayBalanceDateDataTable(GlobalDorvitecObject.ShopID);
-            DataRow curRow = null;
-            for (int i = 0; i < dtPosDay.Rows.Count; i++)
+            try
             {
-                curRow = dtPosDay.Rows[i];
-                if (!_LocalPosDayBalance.IsDealed(GlobalDorvitecObject.ShopID, Convert.ToDateTime(curRow["BalanceDate"])))
-                {
-                    Torvoza.Fgs.Agent.PosDayBalance.WritePosBalanceDate(
-                        this.GlobalDorvitecObject.ShopID,
-                        Convert.ToDateTime(curRow["BalanceDate"]),
-                        GenericObject.ConvertToDecimal(curRow["ReserveMoney"]),
-                        Convert.ToDateTime(curRow["Input_Date"]));
+                UpdateStatusBar(GetCaption("SynchroData"), true);
 
-                    if (DorvitecGeneric.ReturnID >= 0)
+                DataTable dtPosDay = _LocalPosDayBalance.GetPosDayBalanceDateDataTable(GlobalDorvitecObject.ShopID);
+                DataRow curRow = null;
+                for (int i = 0; i < dtPosDay.Rows.Count; i++)
+                {
+                    curRow = dtPosDay.Rows[i];
+                    if (!_LocalPosDayBalance.IsDealed(GlobalDorvitecObject.ShopID, Convert.ToDateTime(curRow["BalanceDate"])))
+                    {
+                        Torvoza.Fgs.Agent.PosDayBalance.WritePosBalanceDate(
+                            this.GlobalDorvitecObject.ShopID,
+                            Convert.ToDateTime(curRow["BalanceDate"]),
+                            GenericObject.ConvertToDecimal(curRow["ReserveMoney"]),
+                            Convert.ToDateTime(curRow["Input_Date"]));
+
+                        if (DorvitecGeneric.ReturnID >= 0)
+                        {
+                            _LocalPosDayBalance.DeletePosDayBalanceDate(GlobalDorvitecObject.ShopID, Convert.ToDateTime(curRow["BalanceDate"]));
+                        }
+                    }
+                    else
                     {
                         _LocalPosDayBalance.DeletePosDayBalanceDate(GlobalDorvitecObject.ShopID, Convert.ToDateTime(curRow["BalanceDate"]));
                     }
                 }
+
+                DateTime serverPosDayBalaceDate = DorvitecGeneric.GetPosBalaceDate(GlobalDorvitecObject.ShopID);
+                if (DorvitecGeneric.ReturnID >= 0)
+                {
+                    if (!serverPosDayBalaceDate.Equals(DateTime.MinValue))
+                    {
+                        _LocalPosDayBalance.WritePosDayBalanceDate(GlobalDorvitecObject.ShopID, serverPosDayBalaceDate);
+                        _LocalPosDayBalance.DealPosDayBalance(GlobalDorvitecObject.ShopID, serverPosDayBalaceDate);
+                    }
+                }
+
+                DataTable dt;
+                if (curLocalCheckID.ToString() == "")
+                {
+                    dt = _LocalCheck.GetToDealCheckList(GlobalDorvitecObject.ShopID);
+                }
                 else
                 {
-                    _LocalPosDayBalance.DeletePosDayBalanceDate(GlobalDorvitecObject.ShopID, Convert.ToDateTime(curRow["BalanceDate"]));
+                    dt = _LocalCheck.GetCheck(curLocalCheckID.ToString());
                 }
-            }
 
-            DateTime serverPosDayBalaceDate = DorvitecGeneric.GetPosBalaceDate(GlobalDorvitecObject.ShopID);
-            if (DorvitecGeneric.ReturnID >= 0)
-            {
-                if (!serverPosDayBalaceDate.Equals(DateTime.MinValue))
+                string localCheckID = "";
+                bool isDuplication = true;
+                if (dt.Rows.Count > 0)
                 {
-                    _LocalPosDayBalance.WritePosDayBalanceDate(GlobalDorvitecObject.ShopID, serverPosDayBalaceDate);
-                    _LocalPosDayBalance.DealPosDayBalance(GlobalDorvitecObject.ShopID, serverPosDayBalaceDate);
-                }
-            }
-
-            DataTable dt;
-            if (curLocalCheckID.ToString() == "")
-            {
-                dt = _LocalCheck.GetToDealCheckList(GlobalDorvitecObject.ShopID);
-            }
-            else
-            {
-                dt = _LocalCheck.GetCheck(curLocalCheckID.ToString());
-            }
-
-            string localCheckID = "";
-            bool isDuplication = true;
-            if (dt.Rows.Count > 0)
-            {
-                DataTable dtCheckDetail;
-                DataTable dtPayment;
-                DataTable dtTokenCoil;
-                DataTable dtVipAmount;
-                DataTable dtCheckScale;
-                DataTable dtDepositCardUse;
-                DataTable dtCheckSPromoEx;
-                DataTable dtGoodsLabelBill;
-                DataTable bankTranDt;
-                foreach (DataRow dr in dt.Rows)
-                {
-                    string manualID = dr["Manual_ID"].ToString();
-                    localCheckID = dr["CheckID"].ToString();
-                    dtCheckDetail = _LocalCheck.GetCheckDetail(localCheckID);
-                    dtPayment = _LocalCheck.GetPayment(localCheckID);
-                    dtTokenCoil = _LocalCheck.GetCheckTokenCoil(localCheckID);
-                    dtVipAmount = _LocalCheck.GetCheckVipAmount(localCheckID);
-                    dtCheckScale = _LocalCheck.GetCheckScale(localCheckID);
-                    dtDepositCardUse = _LocalCheck.GetDepositCardUse(localCheckID);
-                    dtCheckSPromoEx = _LocalCheck.GetCheckSPromoEx(localCheckID);
-                    dtGoodsLabelBill = _LocalCheck.GetGoodsLabelBill(localCheckID);
-                    bankTranDt = _LocalCheck.GetCheckBankCardTran(localCheckID);
-                    if (dtCheckDetail.Rows.Count == 0)
+                    DataTable dtCheckDetail;
+                    DataTable dtPayment;
+                    DataTable dtTokenCoil;
+                    DataTable dtVipAmount;
+                    DataTable dtCheckScale;
+                    DataTable dtDepositCardUse;
+                    DataTable dtCheckSPromoEx;
+                    DataTable dtGoodsLabelBill;
+                    DataTable bankTranDt;
+                    foreach (DataRow dr in dt.Rows)
                     {
-                        GenericObject.WriteTextLog("dtCheckDetail table 没有记录");
-                    }
-                    if (DorvitecGeneric.GetOptions("IsSaveToTempTable").Trim() == "1")
-                    {
-                        isDuplication = DorvitecModule.IsExistsShopSalesByManualId2Ex(manualID, dr["Customer_ID"].ToString());
-                    }
-                    else
-                    {
-                        isDuplication = DorvitecModule.IsExistsShopSalesByManualId2(manualID, dr["Customer_ID"].ToString());
-                    }
-                    if (isDuplication)
-                    {
-                        GenericObject.WriteTextLog("手工单号重复.   ManualID:" + localCheckID);
-                        _LocalCheck.DealCheck(localCheckID);
-                        continue;
-                    }
-                    else
-                    {
-                        if ((dr["dealed"]) == System.DBNull.Value || dr["dealed"].ToString().Trim() != "1")
+                        string manualID = dr["Manual_ID"].ToString();
+                        localCheckID = dr["CheckID"].ToString();
+                        dtCheckDetail = _LocalCheck.GetCheckDetail(localCheckID);
+                        dtPayment = _LocalCheck.GetPayment(localCheckID);
+                        dtTokenCoil = _LocalCheck.GetCheckTokenCoil(localCheckID);
+                        dtVipAmount = _LocalCheck.GetCheckVipAmount(localCheckID);
+                        dtCheckScale = _LocalCheck.GetCheckScale(localCheckID);
+                        dtDepositCardUse = _LocalCheck.GetDepositCardUse(localCheckID);
+                        dtCheckSPromoEx = _LocalCheck.GetCheckSPromoEx(localCheckID);
+                        dtGoodsLabelBill = _LocalCheck.GetGoodsLabelBill(localCheckID);
+                        bankTranDt = _LocalCheck.GetCheckBankCardTran(localCheckID);
+                        if (dtCheckDetail.Rows.Count == 0)
                         {
-                            if (DorvitecGeneric.GetOptions("IsSaveToTempTable").Trim() == "1"
-                                || (DorvitecGeneric.GetOptions("IsSaveToTempTable").Trim() != "1" && !DorvitecGeneric.IsLocked("Check")))
+                            GenericObject.WriteTextLog("dtCheckDetail table 没有记录");
+                        }
+                        if (DorvitecGeneric.GetOptions("IsSaveToTempTable").Trim() == "1")
+                        {
+                            isDuplication = DorvitecModule.IsExistsShopSalesByManualId2Ex(manualID, dr["Customer_ID"].ToString());
+                        }
+                        else
+                        {
+                            isDuplication = DorvitecModule.IsExistsShopSalesByManualId2(manualID, dr["Customer_ID"].ToString());
+                        }
+                        if (isDuplication)
+                        {
+                            GenericObject.WriteTextLog("手工单号重复.   ManualID:" + localCheckID);
+                            _LocalCheck.DealCheck(localCheckID);
+                            continue;
+                        }
+                        else
+                        {
+                            if ((dr["dealed"]) == System.DBNull.Value || dr["dealed"].ToString().Trim() != "1")
                             {
-                                string returnValue = Dorvitec.PosOne.ShopSales.Business2(dtCheckDetail, dtPayment, dr, dtTokenCoil, dtVipAmount,
-                                    dtCheckScale, dtDepositCardUse, dtCheckSPromoEx, dtGoodsLabelBill, bankTranDt, null);
-                                if (returnValue == "不成功" || returnValue == "无法连接")
+                                if (DorvitecGeneric.GetOptions("IsSaveToTempTable").Trim() == "1"
+                                    || (DorvitecGeneric.GetOptions("IsSaveToTempTable").Trim() != "1" && !DorvitecGeneric.IsLocked("Check")))
                                 {
-                                    GenericObject.WriteTextLog(Dorvitec.PosOne.ShopSales.ReturnMessage + "   ManualID:" + localCheckID);
-                                    break;
-                                }
-                                else
-                                {
-                                    if (DorvitecGeneric.GetOptions("IsSaveToTempTable").Trim() == "1")
+                                    string returnValue = Dorvitec.PosOne.ShopSales.Business2(dtCheckDetail, dtPayment, dr, dtTokenCoil, dtVipAmount,
+                                        dtCheckScale, dtDepositCardUse, dtCheckSPromoEx, dtGoodsLabelBill, bankTranDt, null);
+                                    if (returnValue == "不成功" || returnValue == "无法连接")
                                     {
-                                        isDuplication = DorvitecModule.IsExistsShopSalesByManualId2Ex(manualID, dr["Customer_ID"].ToString());
+                                        GenericObject.WriteTextLog(Dorvitec.PosOne.ShopSales.ReturnMessage + "   ManualID:" + localCheckID);
+                                        break;
                                     }
                                     else
                                     {
-                                        isDuplication = DorvitecModule.IsExistsShopSalesByManualId2(manualID, dr["Customer_ID"].ToString());
-                                    }
-                                    //进行重复验证然后设置标记
-                                    if (isDuplication)
-                                    {
-                                        _LocalCheck.DealCheck(localCheckID);
+                                        if (DorvitecGeneric.GetOptions("IsSaveToTempTable").Trim() == "1")
+                                        {
+                                            isDuplication = DorvitecModule.IsExistsShopSalesByManualId2Ex(manualID, dr["Customer_ID"].ToString());
+                                        }
+                                        else
+                                        {
+                                            isDuplication = DorvitecModule.IsExistsShopSalesByManualId2(manualID, dr["Customer_ID"].ToString());
+                                        }
+                                        //进行重复验证然后设置标记
+                                        if (isDuplication)
+                                        {
+                                            _LocalCheck.DealCheck(localCheckID);
+                                        }
                                     }
                                 }
-                            }
-                            else
-                            {
-                                GenericObject.WriteTextLog("服务器忙" + "   ManualID:" + localCheckID);
-                                break;
+                                else
+                                {
+                                    GenericObject.WriteTextLog("服务器忙" + "   ManualID:" + localCheckID);
+                                    break;
+                                }
                             }
                         }
                     }
                 }
             }
+            catch (Exception ex)
+            {
+                GenericObject.WriteTextLog(ex.ToString());
+            }
+            finally
+            {
+                _IsRuningUpload = false;
 
-            _IsRuningUpload = false;
-
-            UpdateStatusBar(GetCaption("BeReady"), false);
+                UpdateStatusBar(GetCaption("BeReady"), false);
+            }
         }
 
         private void timerCheckOffline_Tick(object sender, EventArgs e)
@@ -1887,7 +1898,7 @@ namespace Dorvitec.Main
 
         private void UpdateStatusBarOffLine(string statusText)
         {
-            barStaticOffline.Caption = statusText;
+            this.BeginInvoke(new MethodInvoker(delegate { barStaticOffline.Caption = statusText; }));
         }
 
         #endregion
@@ -2152,9 +2163,9 @@ namespace Dorvitec.Main
                 }
                 while (!_StopShowWaitingForm && !Torvoza.Common.GlobalObject.StopShowWaitingForm)
                 {
-                    waitingForm.Refresh();
+                    if (waitingForm != null) waitingForm.Refresh();
                 }
-                waitingForm.Close();
+                if (waitingForm != null) waitingForm.Close();
             }
             finally
             {
@@ -2491,8 +2502,10 @@ namespace Dorvitec.Main
                     webBrowser.Show();
                 }
             }
-            catch (Exception)
-            { }
+            catch (Exception ex)
+            {
+                Torvoza.Eip.ExceptionManager.ShowMessage(ex.Message, "错误", ex.ToString());
+            }
         }
 
         private void barButtonReport_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
@@ -2566,7 +2579,7 @@ namespace Dorvitec.Main
                 if (currentNode.Tag == null)
                     continue;
                 CreateObjectInfo info = (CreateObjectInfo)currentNode.Tag;
-                if (info.ObjectType.Equals(type))
+                if (info.ObjectType != null && info.ObjectType.Equals(type))
                 {
                     return currentNode;
                 }

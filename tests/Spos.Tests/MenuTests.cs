@@ -95,11 +95,18 @@ namespace Spos.Tests
         [Fact]
         public void CockpitListsUnpostedBillsAndOpensTheirModule()
         {
+            // 总部没有采购收货的类型列时导航树里没有该模块，查找会经过外部程序的节点
+            ServerSql("DROP TABLE ShopTin");
+            ServerSql("INSERT INTO Bill VALUES ('CS0001', '渠道采购收货', 'S001', date('now', 'localtime'), date('now', 'localtime'), 0, 0)");
+            System.IO.File.WriteAllText(BesideExe("OtherExeList.xml"), "<OtherExeList><Exe><FileFullName>/bin/true</FileFullName><Alias>外部程序</Alias></Exe></OtherExeList>");
             ShowMainForm();
 
             ClickBarItem("驾驶舱");
-            ListView bills = Assert.IsType<Torvoza.Eip.BusinessCenterForm>(Form.ActiveMdiChild).Controls.OfType<ListView>().Single();
-            Assert.Equal(new[] { "QS0001" }, Texts(bills));
+            Form center = Form.ActiveMdiChild;
+            ListView bills = Assert.IsType<Torvoza.Eip.BusinessCenterForm>(center).Controls.OfType<ListView>().Single();
+            Assert.Equal(new[] { "CS0001", "QS0001" }, Texts(bills));
+            DoubleClick(bills, "CS0001");
+            Assert.Same(center, Form.ActiveMdiChild);
             DoubleClick(bills, "QS0001");
             Assert.IsType<Torvoza.Eip.ShopReceiveForm>(Form.ActiveMdiChild);
         }

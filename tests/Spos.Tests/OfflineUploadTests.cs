@@ -36,6 +36,7 @@ namespace Spos.Tests
 
             StopServer();
             Invoke(Form, "CheckOffline");
+            DoEvents(300);
             Assert.True(GenericObject.IsOffline);
             Assert.True(Torvoza.Common.GlobalObject.IsOffline);
             Assert.Equal("离线", Caption("barStaticOffline"));
@@ -44,6 +45,7 @@ namespace Spos.Tests
             StartServer();
             ServerSql("INSERT INTO SPromoEx (PromoID, ShopID, ItemKey, PromoPrice, BeginDate, EndDate) VALUES ('P9', 'S001', 'A1002', 9.9, '2026-01-01', '2026-12-31')");
             Invoke(Form, "CheckOffline");
+            DoEvents(300);
             Assert.False(GenericObject.IsOffline);
             Assert.Equal("在线", Caption("barStaticOffline"));
             Assert.Contains("P9", LocalSql("SELECT PromoID FROM SPromoEx").Rows.Cast<System.Data.DataRow>().Select(r => (string)r[0]));
@@ -94,6 +96,23 @@ namespace Spos.Tests
             Assert.Equal(1, ServerQuery("SELECT 1 FROM PosDayBalance WHERE ShopID = 'S001' AND BalanceDate = '2026-12-01' AND ReserveMoney = 500").Rows.Count);
             Assert.Equal(1, LocalSql("SELECT 1 FROM PosDayBalance WHERE BalanceDate = '2026-12-01' AND Dealed = 1").Rows.Count);
             Assert.Equal("就绪", Caption("barStaticReady"));
+        }
+
+        [Fact]
+        public void UploadErrorLeavesLaterUploadsFree()
+        {
+            ShowMainForm();
+            AddLocalCheck("C1", "M1");
+            LocalSql("INSERT INTO PosDayBalance VALUES ('S001', '2026-12-01', 500, NULL, 0)");
+
+            Form.Upload("");
+            DoEvents(300);
+            Assert.Equal("就绪", Caption("barStaticReady"));
+            Assert.Empty(ServerSales());
+
+            LocalSql("UPDATE PosDayBalance SET Input_Date = '2026-12-01 21:00:00'");
+            Form.Upload("");
+            Assert.Equal(new[] { "M1" }, ServerSales());
         }
 
         [Fact]
