@@ -115,8 +115,7 @@ namespace Dorvitec.Main
             while (!_BackWorderShowTime.CancellationPending)
             {
                 _BackWorderShowTime.ReportProgress(0);
-                int interval = 1000;
-                System.Threading.Thread.Sleep(interval);
+                System.Threading.Thread.Sleep(1000);
             }
         }
 
@@ -2617,24 +2616,24 @@ namespace Dorvitec.Main
             if (e.UserState != null && e.UserState.GetType().Equals(typeof(System.Data.DataRow[])))
             {
                 System.Data.DataRow[] rows = (System.Data.DataRow[])e.UserState;
-                System.Data.DataRow drDay = rows[0];
-                System.Data.DataRow drMonth = rows[1];
+                System.Data.DataRow drWarning = rows[0];
+                System.Data.DataRow drSales = rows[1];
                 string s = "";
-                if (drDay != null)
+                if (drWarning != null)
                 {
-                    s = string.Format("{0}   涉及单据数量: {1}   涉及商品数量: {2}", drDay["ItemName"], drDay["BillCount"], drDay["Quantity"]);
+                    s = string.Format("{0}   涉及单据数量: {1}   涉及商品数量: {2}", drWarning["ItemName"], drWarning["BillCount"], drWarning["Quantity"]);
                     barStaticInfo1.Caption = s;
-                    barStaticInfo1.Tag = drDay;
+                    barStaticInfo1.Tag = drWarning;
                 }
-                if (drMonth != null)
+                if (drSales != null)
                 {
                     if (e.ProgressPercentage % 2 == 0)
                     {
-                        s = string.Format("本日生意额: {0}   本日销售目标: {1}   本日达标率: {2}", drMonth["DayAmount"], drMonth["DayTarget"], drMonth["DayEfficiency"]);
+                        s = string.Format("本日生意额: {0}   本日销售目标: {1}   本日达标率: {2}", drSales["DayAmount"], drSales["DayTarget"], drSales["DayEfficiency"]);
                     }
                     else
                     {
-                        s = string.Format("本月生意额: {0}   本月销售目标: {1}   本月达标率: {2}", drMonth["MonthAmount"], drMonth["MonthTarget"], drMonth["MonthEfficiency"]);
+                        s = string.Format("本月生意额: {0}   本月销售目标: {1}   本月达标率: {2}", drSales["MonthAmount"], drSales["MonthTarget"], drSales["MonthEfficiency"]);
                     }
                     barStaticInfo2.Caption = s;
                 }
