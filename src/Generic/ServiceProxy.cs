@@ -90,10 +90,10 @@ namespace Dorvitec.Generic
 
         private static string Format(object value)
         {
-            if (value is DateTime)
-                return ((DateTime)value).ToString(((DateTime)value).TimeOfDay.Ticks == 0 ? "yyyy-MM-dd" : "yyyy-MM-dd HH:mm:ss");
-            if (value is bool)
-                return (bool)value ? "1" : "0";
+            if (value is DateTime date)
+                return date.ToString(date.TimeOfDay.Ticks == 0 ? "yyyy-MM-dd" : "yyyy-MM-dd HH:mm:ss");
+            if (value is bool flag)
+                return flag ? "1" : "0";
             return Convert.ToString(value, CultureInfo.InvariantCulture);
         }
     }

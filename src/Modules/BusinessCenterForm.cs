@@ -11,16 +11,16 @@ namespace Torvoza.Eip
     public class BusinessCenterForm : Torvoza.Controls.Form
     {
         // 单据类型、权限模块、模块窗体（与主窗体的导航树一致）
-        private static readonly object[][] _BillTypes = new object[][]
+        private static readonly (string BillType, string ModuleID, Type FormType)[] _BillTypes =
         {
-            new object[] { "渠道收货", "Crecive", typeof(ShopReceiveForm) },
-            new object[] { "渠道退货", "CShopRtn", typeof(ShopDealereturnForm) },
-            new object[] { "渠道调入", "CMoveIn", typeof(ShopLoadInForm) },
-            new object[] { "渠道调出", "CMoveOut", typeof(ShopLoadOutForm) },
-            new object[] { "渠道订货", "PosReNewOrder", typeof(OrdersForm) },
-            new object[] { "渠道退货通知", "Renotice", typeof(RenoticeForm) },
-            new object[] { "渠道采购收货", "ShopReceiveBySupply", typeof(ShopReceiveBySupplyForm) },
-            new object[] { "渠道采购退货", "ShopReturnBySupply", typeof(ShopReturnBySupplyForm) }
+            ("渠道收货", "Crecive", typeof(ShopReceiveForm)),
+            ("渠道退货", "CShopRtn", typeof(ShopDealereturnForm)),
+            ("渠道调入", "CMoveIn", typeof(ShopLoadInForm)),
+            ("渠道调出", "CMoveOut", typeof(ShopLoadOutForm)),
+            ("渠道订货", "PosReNewOrder", typeof(OrdersForm)),
+            ("渠道退货通知", "Renotice", typeof(RenoticeForm)),
+            ("渠道采购收货", "ShopReceiveBySupply", typeof(ShopReceiveBySupplyForm)),
+            ("渠道采购退货", "ShopReturnBySupply", typeof(ShopReturnBySupplyForm))
         };
 
         private readonly ListView _ListView = new ListView() { Dock = DockStyle.Fill, View = View.Details, FullRowSelect = true, MultiSelect = false };
@@ -47,9 +47,9 @@ namespace Torvoza.Eip
             types.Columns.Add("type", typeof(string));
             DataSet ds = new DataSet();
             ds.Tables.Add(types);
-            foreach (object[] billType in _BillTypes)
-                if (global.RightListObject.IsHaveModuleRight((string)billType[1]))
-                    types.Rows.Add(billType[0]);
+            foreach (var billType in _BillTypes)
+                if (global.RightListObject.IsHaveModuleRight(billType.ModuleID))
+                    types.Rows.Add(billType.BillType);
 
             Dorvitec.Generic.WsDorvitecModule.BillFilter filter = new Dorvitec.Generic.WsDorvitecModule.BillFilter() { UnPosted = true, Posted = false };
             DataSet bills = new WebServiceDorvitecModule().GetBillList(global.UserID, ds, null, null, null, filter);
@@ -65,10 +65,10 @@ namespace Torvoza.Eip
             if (_ListView.SelectedItems.Count == 0)
                 return;
             string billType = _ListView.SelectedItems[0].SubItems[1].Text;
-            foreach (object[] type in _BillTypes)
+            foreach (var type in _BillTypes)
             {
-                if ((string)type[0] == billType)
-                    OpenFormByType?.Invoke(this, new OpenFormByTypeEventArgs((Type)type[2], billType));
+                if (type.BillType == billType)
+                    OpenFormByType?.Invoke(this, new OpenFormByTypeEventArgs(type.FormType, billType));
             }
         }
     }
