@@ -16,14 +16,14 @@ static class HqServer
 {
     static SqliteConnection db;
     static readonly object gate = new object();
-    static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
+    static readonly CultureInfo Invariant = CultureInfo.InvariantCulture;
 
-    static void Main(string[] argv)
+    static void Main(string[] args)
     {
-        if (argv.Length < 1) { Console.Error.WriteLine("usage: mono HqServer.exe PORT [DATAFILE]"); Environment.Exit(2); }
-        int port = int.Parse(argv[0]);
+        if (args.Length < 1) { Console.Error.WriteLine("usage: mono HqServer.exe PORT [DATAFILE]"); Environment.Exit(2); }
+        int port = int.Parse(args[0]);
         string dir = AppDomain.CurrentDomain.BaseDirectory;
-        string file = argv.Length > 1 ? argv[1] : Path.Combine(dir, "hq.db");
+        string file = args.Length > 1 ? args[1] : Path.Combine(dir, "hq.db");
         bool fresh = !File.Exists(file);
         db = new SqliteConnection("Data Source=" + file);
         db.Open();
@@ -48,10 +48,10 @@ static class HqServer
         {
             string text;
             using (var r = new StreamReader(ctx.Request.InputStream, Encoding.UTF8)) text = r.ReadToEnd();
-            var q = HttpUtility.ParseQueryString(text, Encoding.UTF8);
+            var parameters = HttpUtility.ParseQueryString(text, Encoding.UTF8);
             string method = ctx.Request.Url.AbsolutePath.Trim('/');
             DataSet ds;
-            lock (gate) ds = Call(method, q);
+            lock (gate) ds = Call(method, parameters);
             var ms = new MemoryStream();
             ds.WriteXml(ms, XmlWriteMode.WriteSchema);
             body = ms.ToArray();
@@ -73,84 +73,84 @@ static class HqServer
         catch (Exception) { } // 客户端已断开，或 HttpListener 已自行作答
     }
 
-    static DataSet Call(string m, NameValueCollection q)
+    static DataSet Call(string method, NameValueCollection parameters)
     {
-        Func<string, string> a = k => q[k] ?? "";
-        string shop = a("shop");
-        switch (m)
+        Func<string, string> arg = name => parameters[name] ?? "";
+        string shop = arg("shop");
+        switch (method)
         {
-            case "CanConnected": return S("1");
-            case "GetOptions": return S(Opt(a("name")));
-            case "GetWebAddress": return D(T("WebAddress", "SELECT Name, URL FROM WebAddress ORDER BY rowid"));
-            case "IsExistColumn": return S(B(ColumnExists(a("table"), a("column"))));
-            case "IsLocked": return S(B(Has("SELECT 1 FROM Locks WHERE Name=? AND Locked<>0", a("name"))));
+            case "CanConnected": return Result("1");
+            case "GetOptions": return Result(Opt(arg("name")));
+            case "GetWebAddress": return DataSetOf(Table("WebAddress", "SELECT Name, URL FROM WebAddress ORDER BY rowid"));
+            case "IsExistColumn": return Result(Flag(ColumnExists(arg("table"), arg("column"))));
+            case "IsLocked": return Result(Flag(Has("SELECT 1 FROM Locks WHERE Name=? AND Locked<>0", arg("name"))));
 
-            case "GetUnaffectedPriceAdjust": return Unaffected("调价单", shop, a("date"), a("days"));
-            case "GetUnaffectedPromo": return Unaffected("促销单", shop, a("date"), a("days"));
+            case "GetUnaffectedPriceAdjust": return Unaffected("调价单", shop, arg("date"), arg("days"));
+            case "GetUnaffectedPromo": return Unaffected("促销单", shop, arg("date"), arg("days"));
             case "GetUnreceiptedShoptout": return Unfinished("渠道调出", shop);
             case "GetUnreceiptedDelivery": return Unfinished("配货单", shop);
             case "GetExceptionStock": return Unfinished("库存异常", shop);
             case "GetUnfinishedRenotice": return Unfinished("退货通知", shop);
             case "GetUnfinishedShopApplyout": return Unfinished("调出通知", shop);
-            case "GetBillList": return BillList(a("user"), a("types"), a("unposted") == "1", a("posted") == "1");
+            case "GetBillList": return BillList(arg("user"), arg("types"), arg("unposted") == "1", arg("posted") == "1");
 
-            case "UploadCheck": UploadCheck(a("data")); return S("1");
+            case "UploadCheck": UploadCheck(arg("data")); return Result("1");
             case "IsExistsShopSalesByManualId2":
-                return S(B(Has("SELECT 1 FROM ShopSales WHERE ManualID=? AND CustomerID=?", a("manualID"), a("customerID"))));
+                return Result(Flag(Has("SELECT 1 FROM ShopSales WHERE ManualID=? AND CustomerID=?", arg("manualID"), arg("customerID"))));
             case "IsExistsShopSalesByManualId2Ex":
-                return S(B(Has("SELECT 1 FROM ShopSalesTemp WHERE ManualID=? AND CustomerID=?", a("manualID"), a("customerID"))));
+                return Result(Flag(Has("SELECT 1 FROM ShopSalesTemp WHERE ManualID=? AND CustomerID=?", arg("manualID"), arg("customerID"))));
 
             case "GetPosBalaceDate":
-                return D(T("Result", "SELECT substr(BalanceDate,1,10) AS Value FROM PosDayBalance WHERE ShopID=? ORDER BY BalanceDate DESC LIMIT 1", shop));
+                return DataSetOf(Table("Result", "SELECT substr(BalanceDate,1,10) AS Value FROM PosDayBalance WHERE ShopID=? ORDER BY BalanceDate DESC LIMIT 1", shop));
             case "IsPosBalance":
-                return S(B(Has("SELECT 1 FROM PosDayBalance WHERE ShopID=? AND substr(BalanceDate,1,10)=?", shop, Day(a("date")))));
+                return Result(Flag(Has("SELECT 1 FROM PosDayBalance WHERE ShopID=? AND substr(BalanceDate,1,10)=?", shop, Day(arg("date")))));
             case "WritePosBalanceDate":
                 Exec("INSERT OR REPLACE INTO PosDayBalance(ShopID, BalanceDate, ReserveMoney, InputDate) VALUES(?,?,?,?)",
-                    shop, Day(a("date")), decimal.Parse(a("reserveMoney") == "" ? "0" : a("reserveMoney"), Inv), a("inputDate"));
-                return S("1");
+                    shop, Day(arg("date")), decimal.Parse(arg("reserveMoney") == "" ? "0" : arg("reserveMoney"), Invariant), arg("inputDate"));
+                return Result("1");
 
             case "ExistsNewDataForOffline":
-                return S(B(Has("SELECT 1 FROM SPromoEx WHERE (ShopID=? OR ShopID='') AND Timestamp>?", shop, long.Parse(a("timestamp"), Inv))));
+                return Result(Flag(Has("SELECT 1 FROM SPromoEx WHERE (ShopID=? OR ShopID='') AND Timestamp>?", shop, long.Parse(arg("timestamp"), Invariant))));
             case "NewDataForOffline":
-                return D(T("SPromoEx", "SELECT PromoID, ShopID, ItemKey, PromoPrice, BeginDate, EndDate, Timestamp FROM SPromoEx " +
-                    "WHERE (ShopID=? OR ShopID='') AND Timestamp>? ORDER BY Timestamp", shop, long.Parse(a("timestamp"), Inv)));
+                return DataSetOf(Table("SPromoEx", "SELECT PromoID, ShopID, ItemKey, PromoPrice, BeginDate, EndDate, Timestamp FROM SPromoEx " +
+                    "WHERE (ShopID=? OR ShopID='') AND Timestamp>? ORDER BY Timestamp", shop, long.Parse(arg("timestamp"), Invariant)));
 
             case "GetUser":
-                var user = T("User", "SELECT UserID, UserName, ShopID, Password FROM Users WHERE UserID=?", a("user"));
+                var user = Table("User", "SELECT UserID, UserName, ShopID, Password FROM Users WHERE UserID=?", arg("user"));
                 if (user.Rows.Count == 0) throw new Exception("用户不存在");
-                return D(user, T("Right", "SELECT ModuleID FROM Rights WHERE UserID=? ORDER BY rowid", a("user")));
+                return DataSetOf(user, Table("Right", "SELECT ModuleID FROM Rights WHERE UserID=? ORDER BY rowid", arg("user")));
             case "GetUIModuleNetByRight":
-                return D(T("UIModule", "SELECT ID, ModuleID, ModuleName, FileName, FullTypeName, Version FROM UIModule u " +
+                return DataSetOf(Table("UIModule", "SELECT ID, ModuleID, ModuleName, FileName, FullTypeName, Version FROM UIModule u " +
                     "WHERE ModuleID IN (SELECT ModuleID FROM Rights WHERE UserID=?) " +
                     "OR (?='1' AND NOT EXISTS (SELECT 1 FROM Rights r WHERE r.ModuleID=u.ModuleID)) ORDER BY ID",
-                    a("user"), a("compatible")));
+                    arg("user"), arg("compatible")));
             case "ExistCustomerException":
-                string limit = DateTime.Today.AddDays(-int.Parse(a("days"), Inv)).ToString("yyyy-MM-dd");
-                return S(B(Has("SELECT 1 FROM CustomerException WHERE ShopID=? AND Handled=0 AND substr(CreateDate,1,10)<?", shop, limit)));
+                string limit = DateTime.Today.AddDays(-int.Parse(arg("days"), Invariant)).ToString("yyyy-MM-dd");
+                return Result(Flag(Has("SELECT 1 FROM CustomerException WHERE ShopID=? AND Handled=0 AND substr(CreateDate,1,10)<?", shop, limit)));
             case "RecordOperateLog":
                 Exec("INSERT INTO OperateLog(ModuleID, FileName, Operation, Description, ShopID, Remark, UserID, LogTime) VALUES(?,?,?,?,?,?,?,?)",
-                    a("moduleID"), a("fileName"), a("operation"), a("description"), shop, a("remark"), a("user"), Now());
-                return S("1");
+                    arg("moduleID"), arg("fileName"), arg("operation"), arg("description"), shop, arg("remark"), arg("user"), Now());
+                return Result("1");
 
             case "GetUnreadMessageCount":
-                return S(Convert.ToString(Scalar("SELECT COUNT(*) FROM Message WHERE ToUser=? AND IsRead=0", a("user")), Inv));
+                return Result(Convert.ToString(Scalar("SELECT COUNT(*) FROM Message WHERE ToUser=? AND IsRead=0", arg("user")), Invariant));
             case "GetMessageList":
-                return D(T("Message", "SELECT ID, FromUser, Content, SendTime, IsRead FROM Message WHERE ToUser=? ORDER BY SendTime DESC, ID DESC", a("user")));
+                return DataSetOf(Table("Message", "SELECT ID, FromUser, Content, SendTime, IsRead FROM Message WHERE ToUser=? ORDER BY SendTime DESC, ID DESC", arg("user")));
             case "ReadMessage":
-                Exec("UPDATE Message SET IsRead=1 WHERE ID=?", long.Parse(a("id"), Inv));
-                return S("1");
+                Exec("UPDATE Message SET IsRead=1 WHERE ID=?", long.Parse(arg("id"), Invariant));
+                return Result("1");
             case "SendMessage":
-                if (!Has("SELECT 1 FROM Users WHERE UserID=?", a("toUser"))) throw new Exception("用户不存在");
-                Exec("INSERT INTO Message(FromUser, ToUser, Content, SendTime, IsRead) VALUES(?,?,?,?,0)", a("fromUser"), a("toUser"), a("content"), Now());
-                return S("1");
+                if (!Has("SELECT 1 FROM Users WHERE UserID=?", arg("toUser"))) throw new Exception("用户不存在");
+                Exec("INSERT INTO Message(FromUser, ToUser, Content, SendTime, IsRead) VALUES(?,?,?,?,0)", arg("fromUser"), arg("toUser"), arg("content"), Now());
+                return Result("1");
             case "GetWarningInfo": return WarningInfo(shop);
 
             // 许可验证：替代品始终拒绝，不提供任何绕过方式。
-            case "CloudServerLogin": return S("0");
-            case "CheckExistLoginInfo": return S("0");
-            case "LogOutSys": return S("1");
-            case "RefreashLoginInfo": return S("1");
-            default: throw new Exception("未知方法：" + m);
+            case "CloudServerLogin": return Result("0");
+            case "CheckExistLoginInfo": return Result("0");
+            case "LogOutSys": return Result("1");
+            case "RefreashLoginInfo": return Result("1");
+            default: throw new Exception("未知方法：" + method);
         }
     }
 
@@ -159,13 +159,13 @@ static class HqServer
     static DataSet Unaffected(string type, string shop, string date, string days)
     {
         string from = Day(date);
-        string to = DateTime.ParseExact(from, "yyyy-MM-dd", Inv).AddDays(int.Parse(days, Inv)).ToString("yyyy-MM-dd");
-        return D(T("Bill", BillCols + "WHERE BillType=? AND ShopID=? AND EffectDate>? AND EffectDate<=? ORDER BY EffectDate, BillID",
+        string to = DateTime.ParseExact(from, "yyyy-MM-dd", Invariant).AddDays(int.Parse(days, Invariant)).ToString("yyyy-MM-dd");
+        return DataSetOf(Table("Bill", BillCols + "WHERE BillType=? AND ShopID=? AND EffectDate>? AND EffectDate<=? ORDER BY EffectDate, BillID",
             type, shop, from, to));
     }
 
     static DataSet Unfinished(string type, string shop) =>
-        D(T("Bill", BillCols + "WHERE BillType=? AND ShopID=? AND Finished=0 ORDER BY BillDate, BillID", type, shop));
+        DataSetOf(Table("Bill", BillCols + "WHERE BillType=? AND ShopID=? AND Finished=0 ORDER BY BillDate, BillID", type, shop));
 
     static DataSet BillList(string user, string types, bool unposted, bool posted)
     {
@@ -173,7 +173,7 @@ static class HqServer
         string posting = unposted && posted ? "" : unposted ? " AND Posted=0" : posted ? " AND Posted=1" : " AND 0";
         string marks = list.Length == 0 ? "NULL" : string.Join(",", list.Select(_ => "?"));
         var args = new object[] { user }.Concat(list).ToArray();
-        return D(T("Bill", BillCols + "WHERE ShopID=(SELECT ShopID FROM Users WHERE UserID=?) AND BillType IN (" + marks + ")" +
+        return DataSetOf(Table("Bill", BillCols + "WHERE ShopID=(SELECT ShopID FROM Users WHERE UserID=?) AND BillType IN (" + marks + ")" +
             posting + " ORDER BY BillDate, BillID", args));
     }
 
@@ -185,28 +185,28 @@ static class HqServer
         if (detail == null || detail.Rows.Count == 0) throw new Exception("核销单没有明细");
         var check = ds.Tables["Check"];
         if (check == null || check.Rows.Count == 0) throw new Exception("核销单没有表头");
-        var c = check.Rows[0];
-        string x = Opt("IsSaveToTempTable") == "1" ? "Temp" : "";
-        object man = V(c["Manual_ID"]), cus = V(c["Customer_ID"]);
-        if (Has($"SELECT 1 FROM ShopSales{x} WHERE ManualID=? AND CustomerID=?", man, cus)) throw new Exception("手工单号重复");
+        var header = check.Rows[0];
+        string suffix = Opt("IsSaveToTempTable") == "1" ? "Temp" : "";
+        object manualID = DbValue(header["Manual_ID"]), customerID = DbValue(header["Customer_ID"]);
+        if (Has($"SELECT 1 FROM ShopSales{suffix} WHERE ManualID=? AND CustomerID=?", manualID, customerID)) throw new Exception("手工单号重复");
         using (var tr = db.BeginTransaction())
         {
-            Exec($"INSERT INTO ShopSales{x}(ManualID, CustomerID, ShopID, CheckDate, Amount, UploadTime) VALUES(?,?,?,?,?,?)",
-                man, cus, V(c["ShopID"]), V(c["CheckDate"]), V(c["Amount"]), Now());
+            Exec($"INSERT INTO ShopSales{suffix}(ManualID, CustomerID, ShopID, CheckDate, Amount, UploadTime) VALUES(?,?,?,?,?,?)",
+                manualID, customerID, DbValue(header["ShopID"]), DbValue(header["CheckDate"]), DbValue(header["Amount"]), Now());
             foreach (DataRow r in detail.Rows)
-                Exec($"INSERT INTO ShopSalesDetail{x}(ManualID, CustomerID, ItemKey, Quantity, Price, Amount) VALUES(?,?,?,?,?,?)",
-                    man, cus, V(r["ItemKey"]), V(r["Quantity"]), V(r["Price"]), V(r["Amount"]));
+                Exec($"INSERT INTO ShopSalesDetail{suffix}(ManualID, CustomerID, ItemKey, Quantity, Price, Amount) VALUES(?,?,?,?,?,?)",
+                    manualID, customerID, DbValue(r["ItemKey"]), DbValue(r["Quantity"]), DbValue(r["Price"]), DbValue(r["Amount"]));
             var pay = ds.Tables["Payment"];
             if (pay != null)
                 foreach (DataRow r in pay.Rows)
-                    Exec($"INSERT INTO ShopSalesPayment{x}(ManualID, CustomerID, PayType, Amount) VALUES(?,?,?,?)",
-                        man, cus, V(r["PayType"]), V(r["Amount"]));
+                    Exec($"INSERT INTO ShopSalesPayment{suffix}(ManualID, CustomerID, PayType, Amount) VALUES(?,?,?,?)",
+                        manualID, customerID, DbValue(r["PayType"]), DbValue(r["Amount"]));
             foreach (DataTable t in ds.Tables)
             {
                 if (t == check || t == detail || t == pay || t.Rows.Count == 0) continue;
                 var sw = new StringWriter();
                 t.WriteXml(sw, XmlWriteMode.WriteSchema);
-                Exec($"INSERT INTO ShopSalesExtra{x}(ManualID, CustomerID, TableName, Data) VALUES(?,?,?,?)", man, cus, t.TableName, sw.ToString());
+                Exec($"INSERT INTO ShopSalesExtra{suffix}(ManualID, CustomerID, TableName, Data) VALUES(?,?,?,?)", manualID, customerID, t.TableName, sw.ToString());
             }
             tr.Commit();
         }
@@ -214,7 +214,7 @@ static class HqServer
 
     static DataSet WarningInfo(string shop)
     {
-        var warn = T("Warning", "SELECT ItemKey, ItemName, BillCount, Quantity FROM WarningItem WHERE ShopID=? AND Closed=0 ORDER BY ID LIMIT 1", shop);
+        var warn = Table("Warning", "SELECT ItemKey, ItemName, BillCount, Quantity FROM WarningItem WHERE ShopID=? AND Closed=0 ORDER BY ID LIMIT 1", shop);
         var sales = new DataTable("Sales");
         foreach (var n in new[] { "Day", "Month" })
         {
@@ -223,24 +223,24 @@ static class HqServer
             sales.Columns.Add(n + "Efficiency", typeof(string));
         }
         var row = sales.NewRow();
-        foreach (var p in new[] { Tuple.Create("Day", 10, "yyyy-MM-dd"), Tuple.Create("Month", 7, "yyyy-MM") })
+        foreach (var (period, format) in new[] { ("Day", "yyyy-MM-dd"), ("Month", "yyyy-MM") })
         {
-            decimal amount = Dec(Scalar($"SELECT SUM(Amount) FROM ShopSales WHERE ShopID=? AND substr(CheckDate,1,{p.Item2})=?",
-                shop, DateTime.Today.ToString(p.Item3)));
-            decimal target = Dec(Scalar($"SELECT CAST({p.Item1}Target AS REAL) FROM ShopTarget WHERE ShopID=?", shop));
-            row[p.Item1 + "Amount"] = amount;
-            row[p.Item1 + "Target"] = target;
-            row[p.Item1 + "Efficiency"] = (target == 0 ? 0m : amount / target * 100).ToString("0.00", Inv) + "%";
+            decimal amount = ToDecimal(Scalar($"SELECT SUM(Amount) FROM ShopSales WHERE ShopID=? AND substr(CheckDate,1,{format.Length})=?",
+                shop, DateTime.Today.ToString(format)));
+            decimal target = ToDecimal(Scalar($"SELECT CAST({period}Target AS REAL) FROM ShopTarget WHERE ShopID=?", shop));
+            row[period + "Amount"] = amount;
+            row[period + "Target"] = target;
+            row[period + "Efficiency"] = (target == 0 ? 0m : amount / target * 100).ToString("0.00", Invariant) + "%";
         }
         sales.Rows.Add(row);
-        return D(warn, sales);
+        return DataSetOf(warn, sales);
     }
 
     static bool ColumnExists(string table, string column)
     {
         var name = Scalar("SELECT name FROM sqlite_master WHERE type='table' AND name=? COLLATE NOCASE", table) as string;
         if (name == null) return false;
-        var cols = T("c", "PRAGMA table_info(\"" + name.Replace("\"", "\"\"") + "\")");
+        var cols = Table("c", "PRAGMA table_info(\"" + name.Replace("\"", "\"\"") + "\")");
         return cols.Rows.Cast<DataRow>().Any(r => string.Equals((string)r["name"], column, StringComparison.OrdinalIgnoreCase));
     }
 
@@ -248,10 +248,10 @@ static class HqServer
     static string Opt(string name) => Scalar("SELECT Value FROM Options WHERE Name=?", name) as string ?? "";
     static string Now() => DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
     static string Day(string date) => date.Length > 10 ? date.Substring(0, 10) : date;
-    static string B(bool b) => b ? "1" : "0";
-    static decimal Dec(object o) => o == null || o is DBNull ? 0m : Convert.ToDecimal(o, Inv);
+    static string Flag(bool b) => b ? "1" : "0";
+    static decimal ToDecimal(object o) => o == null || o is DBNull ? 0m : Convert.ToDecimal(o, Invariant);
 
-    static object V(object o) =>
+    static object DbValue(object o) =>
         o is DateTime d ? d.ToString(d.TimeOfDay == TimeSpan.Zero ? "yyyy-MM-dd" : "yyyy-MM-dd HH:mm:ss") :
         o is bool b ? (b ? 1 : 0) : o;
 
@@ -268,7 +268,7 @@ static class HqServer
 
     // 读成 DataTable：整数列为 Int32（Timestamp 为 Int64），REAL 列为 Decimal，其余为字符串。
     // 注意 Mono.Data.Sqlite 把声明为 REAL 的列当作 Single，所以数值一律用 GetDouble 读取。
-    static DataTable T(string name, string sql, params object[] args)
+    static DataTable Table(string name, string sql, params object[] args)
     {
         var t = new DataTable(name);
         using (var c = Cmd(sql, args))
@@ -287,25 +287,25 @@ static class HqServer
                 for (int i = 0; i < r.FieldCount; i++)
                     row[i] = r.IsDBNull(i) ? DBNull.Value
                         : t.Columns[i].DataType == typeof(decimal) ? Convert.ToDecimal(r.GetDouble(i)) // GetValue 会给出 Single，丢精度
-                        : Convert.ChangeType(r.GetValue(i), t.Columns[i].DataType, Inv);
+                        : Convert.ChangeType(r.GetValue(i), t.Columns[i].DataType, Invariant);
                 t.Rows.Add(row);
             }
         }
         return t;
     }
 
-    static DataSet D(params DataTable[] tables)
+    static DataSet DataSetOf(params DataTable[] tables)
     {
         var ds = new DataSet();
         foreach (var t in tables) ds.Tables.Add(t);
         return ds;
     }
 
-    static DataSet S(string value)
+    static DataSet Result(string value)
     {
         var t = new DataTable("Result");
         t.Columns.Add("Value", typeof(string));
         t.Rows.Add(value);
-        return D(t);
+        return DataSetOf(t);
     }
 }
