@@ -137,7 +137,7 @@ namespace Spos.Tests
         /// </summary>
         protected SposMainForm CreateMainForm(NameValueCollection settings = null)
         {
-            Form = Invoke<SposMainForm>(typeof(SposMainForm).Assembly.GetType("Dorvitec.Main.Program"), "CreateMainForm", settings ?? Settings());
+            Form = Program.CreateMainForm(settings ?? Settings());
             Torvoza.Common.GlobalObject.DogType = (Torvoza.Common.DogTypeEnum)99;
             return Form;
         }
@@ -223,26 +223,20 @@ namespace Spos.Tests
         }
 
         /// <summary>
-        /// 调用对象（或类型）的非公开方法
+        /// 调用对象的非公开方法
         /// </summary>
-        protected static T Invoke<T>(object target, string method, params object[] args)
+        protected static void Invoke(object target, string method, params object[] args)
         {
-            Type type = target as Type ?? target.GetType();
-            MethodInfo mi = type.GetMethods(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static)
+            MethodInfo mi = target.GetType().GetMethods(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance)
                 .First(m => m.Name == method && m.GetParameters().Length == args.Length);
             try
             {
-                return (T)mi.Invoke(target is Type ? null : target, args);
+                mi.Invoke(target, args);
             }
             catch (TargetInvocationException ex)
             {
                 throw ex.InnerException;
             }
-        }
-
-        protected static void Invoke(object target, string method, params object[] args)
-        {
-            Invoke<object>(target, method, args);
         }
 
         protected static T Get<T>(object target, string field)
